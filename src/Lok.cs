@@ -270,16 +270,16 @@ namespace Railway
                 switch (Winkel % 360)
                 {
                     case 0:
-                        Richtung = (DeltaW ? Fahrtrichtung.ObenLinks : Fahrtrichtung.UntenLinks);
+                        Richtung = (DeltaW ? Fahrtrichtung.ObenLinks : Fahrtrichtung.UntenRechts);
                         break;
                     case 90:
                         Richtung = (DeltaW ? Fahrtrichtung.ObenLinks : Fahrtrichtung.ObenRechts);
                         break;
                     case 180:
-                        Richtung = (DeltaW ? Fahrtrichtung.UntenRechts : Fahrtrichtung.ObenRechts);
+                        Richtung = (DeltaW ? Fahrtrichtung.UntenLinks : Fahrtrichtung.ObenRechts);
                         break;
                     case 270:
-                        Richtung = (DeltaW ? Fahrtrichtung.UntenRechts : Fahrtrichtung.UntenLinks);
+                        Richtung = (DeltaW ? Fahrtrichtung.UntenLinks : Fahrtrichtung.UntenRechts);
                         break;
                 }
             }

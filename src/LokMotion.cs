@@ -41,7 +41,7 @@ namespace Railway
                 for (int i = 0; i < Loks.Count-1; i++)  //der erste Index darf bis zum letzten Element -1 laufen
                 {
                     //für die ID-Schleife werden die 4 Ecken des Abschnittes in ein Array geladen
-                    if (Loks[i].Abschnitt.Strecke != GleisRichtung.InKurve)
+                    if (Loks[i].Abschnitt.Strecke != GleisRichtung.Kurve)
                         PunkteIDS = Loks[i].bestimmeBereich();
                     // Starting j at i+1 tests each unordered pair exactly once.
                     for (int j = i+1; j < Loks.Count; j++)  //der zweite Index darf bis zum letzten Element laufen
@@ -60,23 +60,23 @@ namespace Railway
                             continue;
                         }
                         // das Gleiche für die DS-Schleife
-                        if (Loks[j].Abschnitt.Strecke != GleisRichtung.InKurve)
+                        if (Loks[j].Abschnitt.Strecke != GleisRichtung.Kurve)
                             PunkteJDS = Loks[j].bestimmeBereich();
 
                         // die Abstände der Loken untereinander ist mindestens breite-4 (lok)+breite-4 (Luecke) = BGrenze
                         if (Punkte.pAbstand(Loks[i].Position, Loks[j].Position) + Punkte.pAbstand(Loks[i].Position, Loks[j].Ende) < Loks[i].Laenge+4 ||
                             Punkte.pAbstand(Loks[i].Position, Loks[j].Position) + Punkte.pAbstand(Loks[j].Position, Loks[i].Ende) < Loks[i].Laenge+4 || 
                             (Loks[i].abschnitt == Loks[j].abschnitt && Punkte.pAbstand(Loks[i].Mitte, Loks[j].Mitte) < Loks[i].Laenge) ||
-                            (Loks[i].Abschnitt.Strecke != GleisRichtung.InKurve && Loks[j].Abschnitt.Strecke != GleisRichtung.InKurve &&
+                            (Loks[i].Abschnitt.Strecke != GleisRichtung.Kurve && Loks[j].Abschnitt.Strecke != GleisRichtung.Kurve &&
                             (PunkteIDS.Contains(Loks[j].Position) || PunkteIDS.Contains(Loks[j].Ende) ||
                              PunkteJDS.Contains(Loks[i].Position) || PunkteJDS.Contains(Loks[i].Ende) )) ||
-                            (Loks[i].Abschnitt.Strecke != GleisRichtung.InKurve && Loks[j].Abschnitt.Strecke == GleisRichtung.InKurve && Punkte.Schnitt(Loks[i].Position, Loks[i].Ende, Loks[j].Position, Loks[j].Ende)) ||
-                            (Loks[i].Abschnitt.Strecke == GleisRichtung.InKurve && Loks[j].Abschnitt.Strecke != GleisRichtung.InKurve && Punkte.Schnitt(Loks[j].Position, Loks[j].Ende, Loks[i].Position, Loks[i].Ende)) ||
+                            (Loks[i].Abschnitt.Strecke != GleisRichtung.Kurve && Loks[j].Abschnitt.Strecke == GleisRichtung.Kurve && Punkte.Schnitt(Loks[i].Position, Loks[i].Ende, Loks[j].Position, Loks[j].Ende)) ||
+                            (Loks[i].Abschnitt.Strecke == GleisRichtung.Kurve && Loks[j].Abschnitt.Strecke != GleisRichtung.Kurve && Punkte.Schnitt(Loks[j].Position, Loks[j].Ende, Loks[i].Position, Loks[i].Ende)) ||
                             Punkte.eAbstand(Loks[i].Mitte, Loks[j].Mitte) < 16
                             )
                         {
                             // beide Loks werden gedreht: in der Kurve um 90°, im geraden Gleis auf 45°
-                            if (Loks[i].Abschnitt.Strecke == GleisRichtung.InKurve)
+                            if (Loks[i].Abschnitt.Strecke == GleisRichtung.Kurve)
                             {
                                 // In a curve the angle turns by 90 degrees, or by doubling minus
                                 // 90 when counter-clockwise. On straight track it is set to plus
@@ -90,7 +90,7 @@ namespace Railway
                             {
                                 Loks[i].Winkel = (Loks[i].clockwise) ? 45 : -45;
                             }
-                            if (Loks[j].Abschnitt.Strecke == GleisRichtung.InKurve)
+                            if (Loks[j].Abschnitt.Strecke == GleisRichtung.Kurve)
                             {
                                 if (Loks[j].clockwise)
                                     Loks[j].Winkel = Loks[j].Winkel - 90;
@@ -248,7 +248,7 @@ namespace Railway
             int abstandWeiche = (Lok.Winkel % 90 == 0) ? 44 : 44 + 12;
             Point altePos = Lok.Position;
             // in Kurven von 90°/2 Grad anderenfalls 45 Grad
-            if (Lok.Abschnitt.Strecke == GleisRichtung.InKurve)// ist die Lok in einer Kurve ?
+            if (Lok.Abschnitt.Strecke == GleisRichtung.Kurve)// ist die Lok in einer Kurve ?
             {
                 if (Lok.Winkel % 90 == 0)     // Beginn Kurve
                 {
@@ -340,7 +340,7 @@ namespace Railway
                 // Version 1.2: die Lok wird vor der Rechnung gedreht
                 // die Richtung in Kurven ergibt sich aus dem Winkel
 
-                if (Lok.Abschnitt.Strecke != GleisRichtung.InKurve)
+                if (Lok.Abschnitt.Strecke != GleisRichtung.Kurve)
                 {
                     // The casts truncate the cosine and sine, so only exact multiples of 90 give a
                     // unit step. At 45 degrees both parts truncate to 0.
@@ -355,7 +355,7 @@ namespace Railway
 
                 Lok.bestimmeNeueFahrtrichtung();
                 Lok.bestimmeUebergang(letzteRichtung, localClockwise);
-                if (Lok.Abschnitt.Strecke == GleisRichtung.InKurve)
+                if (Lok.Abschnitt.Strecke == GleisRichtung.Kurve)
                 {
                     Lok.Position = (Lok.clockwise) ? Lok.Abschnitt.Start : Lok.Abschnitt.Ende;
                 }
@@ -406,9 +406,10 @@ namespace Railway
                 {
                     // The locomotive is halted in a band one length wide before the stopping
                     // distance when it approaches a switch against its entry direction and the
-                    // setting matches the track type. Double smoke then starts.
-                    if (Lok.nextWeiche.abbiegen && Lok.Abschnitt.Typ == GleisTyp.Kurve ||
-                        !(Lok.nextWeiche.abbiegen) && Lok.Abschnitt.Typ != GleisTyp.Kurve)
+                    // point is set against the branch it comes from (abbiegen on a straight, or
+                    // not abbiegen on a curve). Double smoke then starts.
+                    if (Lok.nextWeiche.abbiegen && Lok.Abschnitt.Typ == Bogen.ohne ||
+                        !(Lok.nextWeiche.abbiegen) && Lok.Abschnitt.Typ != Bogen.ohne)
                     {
                         if (abstandWeicheIst < abstandWeiche && abstandWeicheIst > abstandWeiche - Lok.Laenge)
                         {
