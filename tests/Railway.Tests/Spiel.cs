@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -8,12 +10,21 @@ using Xunit;
 namespace Railway.Tests
 {
     /// <summary>
-    /// The game as the main window joins it, in test mode, with helpers to start and drive trains.
+    /// The game as the main window joins it, with helpers to start, place and drive trains.
     /// </summary>
-    class Spiel
+    class Spiel : IDisposable
     {
-        public Weichensteller ws = new Weichensteller(true);
+        public Weichensteller ws;
         public Regie regie => ws.regie;
+        public List<int> Weg = new List<int>();
+
+        public Spiel(bool test = true)
+        {
+            ws = new Weichensteller(test);
+            IntPtr fenster = ws.Handle;
+        }
+
+        public void Dispose() { ws.Dispose(); }
 
         /// <summary>Regie starts the next train; its entrance wait is taken as passed.</summary>
         public Lok starte()
@@ -25,9 +36,10 @@ namespace Railway.Tests
             return lok;
         }
 
-        /// <summary>A train of this entrance and station, set up as Regie sets up its trains.</summary>
+        /// <summary>A train at its entrance, set up as Regie sets up its trains.</summary>
         public Lok setze(Lok lok)
         {
+            lok.Zielbahnhof = lok.maxVelo - 5;
             lok.letzterAbschnitt = lok.abschnitt;
             lok.Abschnitt = ws.Modell.gleis[lok.abschnitt];
             lok.Position = lok.clockwise ? lok.Abschnitt.Start : lok.Abschnitt.Ende;
@@ -37,20 +49,71 @@ namespace Railway.Tests
             return lok;
         }
 
+        /// <summary>
+        /// Puts a train on the first stop point of a station, where it waits as a train waits
+        /// before its entrance.
+        /// </summary>
+        public void stelle(Lok lok, int station)
+        {
+            lok.abschnitt = Lok.Bahnhof[station];
+            lok.Abschnitt = ws.Modell.gleis[lok.abschnitt];
+            lok.Position = Lok.Haltepunkt[station, 0];
+            lok.Startzeit = DateTime.Now.AddSeconds(-2);
+            lok.Einfahrt = DateTime.Now.AddHours(1);
+            lok.vorEinfahrt = true;
+        }
+
         public void hebel(params int[] abbiegen)
         {
             for (int i = 0; i < 12; i++) ws.Hebel[i].Abbiegen = abbiegen.Contains(i);
         }
 
-        /// <summary>Moves the trains until the condition holds; false after max ticks.</summary>
-        public bool fahre(Func<bool> bis, int max = 3000)
+        /// <summary>Moves the trains until the condition holds, noting the sections of lok.</summary>
+        public bool fahre(Func<bool> bis, Lok lok = null, int max = 3000)
         {
             for (int t = 0; t < max; t++)
             {
                 if (bis()) return true;
                 regie.nextMove(true);
+                if (lok != null && (Weg.Count == 0 || Weg.Last() != lok.abschnitt)) Weg.Add(lok.abschnitt);
             }
             return bis();
+        }
+
+        public static bool aufGleis(Lok lok)
+        {
+            Streckenabschnitt a = lok.Abschnitt;
+            if (a.Strecke == GleisRichtung.Kurve)
+            {
+                int r = Punkte.eAbstand(lok.Position, a.Mittelpunkt);
+                return r >= Konstanten.Kurvenradius_innen && r <= 2 * Konstanten.Kurvenradius - Konstanten.Kurvenradius_innen;
+            }
+            // quer zum Gleis genau, längs bis auf einen Schritt über das Ende hinaus
+            bool quer = a.Strecke == GleisRichtung.Horizontal ? lok.Position.Y == a.Start.Y : lok.Position.X == a.Start.X;
+            return quer && Punkte.pAbstand(lok.Position, a.Start) + Punkte.pAbstand(lok.Position, a.Ende) <= a.gleislaenge + 2 * lok.aktuelleVelo;
+        }
+
+        /// <summary>The first bold line of an RTF text from Sprache, as a reader sees it.</summary>
+        public static string Schlagzeile(string rtf)
+        {
+            return rtf.Substring(0, rtf.IndexOf("\\b0")).Replace("\\b", "").Replace("\\line", "").Trim();
+        }
+
+        /// <summary>Runs aktion while a timer closes the modal dialogs it opens; returns them.</summary>
+        public static List<Form> mitDialogen(Action aktion)
+        {
+            List<Form> gesehen = new List<Form>();
+            using (Timer schliesser = new Timer { Interval = 100 })
+            {
+                schliesser.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                        if (f.Modal) { gesehen.Add(f); f.Close(); }
+                };
+                schliesser.Start();
+                aktion();
+            }
+            return gesehen;
         }
     }
 }
