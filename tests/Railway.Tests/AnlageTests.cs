@@ -8,7 +8,7 @@ namespace Railway.Tests
     public class AnlageTests
     {
         // Hebel (abbiegen) für den Weg von Einfahrt 3 zu den Bahnhöfen 0, 1, 2
-        static readonly int[][] RouteAb3 = { new[] { 10 }, new[] { 0, 2, 3, 7 }, new[] { 0, 2, 3, 4 } };
+        internal static readonly int[][] RouteAb3 = { new[] { 10 }, new[] { 0, 2, 3, 7 }, new[] { 0, 2, 3, 4 } };
 
         [Fact]
         public void ZugVonDerEinfahrtErreichtSeinenBahnhof()

@@ -24,7 +24,7 @@ namespace Railway.Tests
             IntPtr fenster = ws.Handle;
         }
 
-        public void Dispose() { ws.Dispose(); }
+        public void Dispose() { ws.uhr.Stop(); ws.Dispose(); }
 
         /// <summary>Regie starts the next train; its entrance wait is taken as passed.</summary>
         public Lok starte()
