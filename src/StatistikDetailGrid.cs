@@ -23,7 +23,7 @@ namespace Railway
             }
             string[] zeilen = new string[Konstanten.AnzahlEinfahrten];
             for (int j = 0; j < zeilen.Length; j++) zeilen[j] = Konstanten.Einfahrt[s, j].Substring(0, 1);
-            dgvStatistik = erzeugeGrid(48, breite, titel, zeilen);
+            dgvStatistik = erzeugeGrid(47, breite, titel, zeilen);
             for (int j = 0; j < zeilen.Length; j++) dgvStatistik.Rows[j].HeaderCell.ToolTipText = Konstanten.Einfahrt[s, j];
         }
 
@@ -40,7 +40,7 @@ namespace Railway
             dgv.AllowUserToResizeRows = false;
             dgv.ReadOnly = true;
             dgv.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
-            dgv.ColumnHeadersHeight = 30;
+            dgv.ColumnHeadersHeight = 26;
             dgv.ColumnHeadersDefaultCellStyle.Font = new Font("Arial", 8.25F, FontStyle.Bold);
             dgv.ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             dgv.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -63,7 +63,7 @@ namespace Railway
             dgv.RowCount = zeilen.Length;
             for (int j = 0; j < zeilen.Length; j++) dgv.Rows[j].HeaderCell.Value = zeilen[j];
             dgv.Top = 44;
-            dgv.Width = gesamt + 3;
+            dgv.Width = gesamt + 2;
             dgv.Height = dgv.ColumnHeadersHeight + zeilen.Length * dgv.RowTemplate.Height + 3;
             return dgv;
         }

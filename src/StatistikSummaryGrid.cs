@@ -17,7 +17,7 @@ namespace Railway
                                Sprache.tSGrad[s], Sprache.tDauer[s], Sprache.tDauerPlus[s] };
             int[] breite = { 60, 60, 60, 60, 62, 62, 62, 62, 62 };
             string[] zeilen = { "0", "1", "2", "3", "4" };
-            dgvStatistik = StatistikDetailGrid.erzeugeGrid(58, breite, titel, zeilen);
+            dgvStatistik = StatistikDetailGrid.erzeugeGrid(57, breite, titel, zeilen);
         }
     }
 }

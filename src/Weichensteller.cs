@@ -100,8 +100,9 @@ namespace Railway
             lblHinweis.Text = Sprache.tStart[s];
             lblKommentar.SetBounds(920, 365, 140, 120);
             lblKommentar.Font = new Font("Arial", 10F, FontStyle.Italic);
-            rtbMeldung.SetBounds(300, 150, 460, 150);
+            rtbMeldung.SetBounds(250, 150, 500, 230);
             rtbMeldung.ReadOnly = true;
+            rtbMeldung.Font = new Font("Arial", 12F);
             rtbMeldung.BackColor = Color.AntiqueWhite;
             rtbMeldung.Visible = false;
             Controls.AddRange(new Control[] { btnStart, btnPause, btnEnde, nudZuege, lblScore, lblHinweis, lblKommentar, rtbMeldung });
@@ -239,6 +240,7 @@ namespace Railway
             rtbMeldung.Rtf = @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0\fs24\b " + rtfZeichen(klartext) + @"\b0\line "
                              + rtfZeichen(rtfText) + "}";
             rtbMeldung.Visible = true;
+            rtbMeldung.BringToFront();
             // Die Statistik öffnet sich, sobald der laufende Takt beendet ist.
             BeginInvoke((Action)zeigeStatistik);
         }
