@@ -143,7 +143,7 @@ namespace Railway.Tests
                 sp.setze(new RoyalLok(4));
                 sp.hebel(10, 11);
 
-                for (int t = 0; t < 3000 && ws.spielLaeuft; t++) ws.naechsterTakt();
+                sp.takte(() => !ws.spielLaeuft);
 
                 Assert.Equal(Spielabbruch.RoyalStoppt, sp.regie.Abbruch);
                 Assert.False(ws.uhr.Enabled);

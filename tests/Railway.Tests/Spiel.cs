@@ -63,6 +63,25 @@ namespace Railway.Tests
             lok.vorEinfahrt = true;
         }
 
+        /// <summary>
+        /// Starts a game as the Start button does; the player clicks the levers of the first
+        /// train's route.
+        /// </summary>
+        public Lok starteSpielMitRoute()
+        {
+            ws.starteSpiel();
+            Lok lok = regie.Loks.Single();
+            lok.Startzeit = DateTime.Now.AddSeconds(-30);
+            foreach (int i in AnlageTests.RouteAb3[lok.Zielbahnhof]) ws.Hebel[i].KontrolleOnClick(null, EventArgs.Empty);
+            return lok;
+        }
+
+        /// <summary>Clock ticks of the main window until the condition holds.</summary>
+        public void takte(Func<bool> bis)
+        {
+            for (int t = 0; t < 3000 && !bis(); t++) ws.naechsterTakt();
+        }
+
         public void hebel(params int[] abbiegen)
         {
             for (int i = 0; i < 12; i++) ws.Hebel[i].Abbiegen = abbiegen.Contains(i);

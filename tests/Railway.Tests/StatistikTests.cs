@@ -16,11 +16,8 @@ namespace Railway.Tests
             using (var sp = new Spiel())
             {
                 Weichensteller ws = sp.ws;
-                ws.starteSpiel();
-                Lok lok = sp.regie.Loks.Single();
-                lok.Startzeit = DateTime.Now.AddSeconds(-30);
-                foreach (int i in AnlageTests.RouteAb3[lok.Zielbahnhof]) ws.Hebel[i].KontrolleOnClick(null, EventArgs.Empty);
-                for (int t = 0; t < 3000 && sp.regie.zuege == 0; t++) ws.naechsterTakt();
+                Lok lok = sp.starteSpielMitRoute();
+                sp.takte(() => sp.regie.zuege == 1);
                 int z = lok.Zielbahnhof;
 
                 using (frmStatistik stat = ws.erzeugeStatistik(sp.regie.Level))

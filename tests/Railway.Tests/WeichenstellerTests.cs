@@ -9,29 +9,21 @@ namespace Railway.Tests
     {
         static int s => Sprache.indexSprache;
 
-        static void spieleBisSpielende(Weichensteller ws)
-        {
-            for (int t = 0; t < 3000 && ws.spielLaeuft; t++) ws.naechsterTakt();
-        }
-
         [Fact]
         public void HebelStelltDieWeicheUndDieAnkunftZaehlt()
         {
             using (var sp = new Spiel())
             {
                 Weichensteller ws = sp.ws;
-                ws.starteSpiel();
-                Lok lok = sp.regie.Loks.Single();
-                lok.Startzeit = DateTime.Now.AddSeconds(-30);
+                Lok lok = sp.starteSpielMitRoute();
                 foreach (int i in AnlageTests.RouteAb3[lok.Zielbahnhof])
                 {
-                    ws.Hebel[i].KontrolleOnClick(null, EventArgs.Empty);
                     Assert.True(ws.Modell.Weichen[i].abbiegen);
                     Assert.True(ws.Signale[i].Abbiegen);
                     Assert.Equal(1, ws.Hebel[i].Umstellungen);
                 }
 
-                for (int t = 0; t < 3000 && sp.regie.zuege == 0; t++) ws.naechsterTakt();
+                sp.takte(() => sp.regie.zuege == 1);
 
                 Assert.Equal(1, sp.regie.zuege);
                 Assert.Equal(Sprache.tControl[s, 0] + ": 1", ws.lblScore.Text);
@@ -51,7 +43,7 @@ namespace Railway.Tests
                 sp.setze(new Lok(4, 6, Color.Blue));
                 sp.hebel();
 
-                spieleBisSpielende(ws);
+                sp.takte(() => !ws.spielLaeuft);
 
                 Assert.False(ws.spielLaeuft);
                 Assert.False(ws.uhr.Enabled);
@@ -72,13 +64,10 @@ namespace Railway.Tests
             using (var sp = new Spiel())
             {
                 Weichensteller ws = sp.ws;
-                ws.starteSpiel();
+                sp.starteSpielMitRoute();
                 sp.regie.zuege = Konstanten.LoksInDemo - 1;
-                Lok lok = sp.regie.Loks.Single();
-                lok.Startzeit = DateTime.Now.AddSeconds(-30);
-                sp.hebel(AnlageTests.RouteAb3[lok.Zielbahnhof]);
 
-                spieleBisSpielende(ws);
+                sp.takte(() => !ws.spielLaeuft);
 
                 Assert.Equal(Konstanten.LoksInDemo, sp.regie.zuege);
                 Assert.False(ws.uhr.Enabled);
