@@ -15,13 +15,18 @@ namespace Railway.Tests
             lok.Einfahrt = DateTime.Now.AddHours(1);
         }
 
-        /// <summary>The royal train stops in the three stations, the last one being station 2.</summary>
+        /// <summary>
+        /// The royal train stops in the three stations, the last one being station 2; the town
+        /// cheers on the first tick in each, then the clock goes on.
+        /// </summary>
         static void besucheBahnhoefe(Spiel sp, RoyalLok royal, Action takt)
         {
             for (int station = 0; station < 3; station++)
             {
                 sp.stelle(royal, station);
-                for (int t = 0; t < 4; t++) takt();
+                sp.regie.nextMove(true);
+                Spiel.ruhe();
+                for (int t = 0; t < 3; t++) takt();
             }
         }
 
@@ -55,9 +60,11 @@ namespace Railway.Tests
                 Regie regie = sp.regie;
                 regie.szenario = 2;
                 regie.prepareRoyalTrainStart(false);
+                Spiel.ruhe();
                 RoyalLok royal = (RoyalLok)regie.Loks.Single();
                 regie.maxAnzahlZuege = 2;
                 regie.prepareLokStart(true);
+                Spiel.ruhe();
                 GipfelLok gipfel = (GipfelLok)regie.Loks.Last();
                 friere(gipfel);
                 Assert.Equal(Color.White, gipfel.Farbe);
@@ -89,7 +96,7 @@ namespace Railway.Tests
                 regie.szenario = 3;
                 Spiel.mitDialogen(() => regie.rtSzenario = new RoyalTrainSzenario(3));
                 regie.maxAnzahlZuege = 20;
-                while (regie.Loks.OfType<ProtestlerLok>().Count() < 2) regie.prepareLokStart(true);
+                while (regie.Loks.OfType<ProtestlerLok>().Count() < 2) { regie.prepareLokStart(true); Spiel.ruhe(); }
                 regie.Loks.RemoveAll(l => !(l is ProtestlerLok));
                 ProtestlerLok erster = (ProtestlerLok)regie.Loks[0], zweiter = (ProtestlerLok)regie.Loks[1];
                 friere(zweiter);
@@ -113,10 +120,11 @@ namespace Railway.Tests
             using (var sp = new Spiel())
             {
                 Weichensteller ws = sp.ws;
-                ws.starteSpiel();
+                sp.spiel();
                 sp.regie.Loks.Clear();
                 sp.regie.szenario = 3;
                 sp.regie.prepareRoyalTrainStart(false);
+                Spiel.ruhe();
                 RoyalLok royal = (RoyalLok)sp.regie.Loks.Single();
                 if (grund == Spielabbruch.WrongTown)
                     sp.regie.Protestlerbahnhof = 0;
@@ -138,7 +146,7 @@ namespace Railway.Tests
             using (var sp = new Spiel())
             {
                 Weichensteller ws = sp.ws;
-                ws.starteSpiel();
+                sp.spiel();
                 sp.regie.Loks.Clear();
                 sp.setze(new RoyalLok(4));
                 sp.hebel(10, 11);

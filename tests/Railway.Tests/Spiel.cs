@@ -5,7 +5,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// One runner thread for all tests: Mono's Windows Forms and GDI+ do not take forms of several threads.
+[assembly: CollectionBehavior(MaxParallelThreads = 1)]
 
 namespace Railway.Tests
 {
@@ -20,17 +21,48 @@ namespace Railway.Tests
 
         public Spiel(bool test = true)
         {
+            // Forms must not put their synchronization context on the test runner's thread: the
+            // runner's continuations would then wait for a message loop that never runs.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             ws = new Weichensteller(test);
             IntPtr fenster = ws.Handle;
+            ruhe();
         }
 
-        public void Dispose() { ws.uhr.Stop(); ws.Dispose(); }
+        /// <summary>
+        /// Mono's SoundPlayer loads and plays on pool threads and breaks (even crashes the host)
+        /// when a sound starts while the one before is still loading, so a test waits briefly
+        /// after every step that plays a sound, as the game's own pace does.
+        /// </summary>
+        public static void ruhe() { System.Threading.Thread.Sleep(60); }
+
+        /// <summary>The Start button.</summary>
+        public void spiel()
+        {
+            ruhe();
+            ws.starteSpiel();
+            ruhe();
+        }
+
+        /// <summary>
+        /// Under Mono, GDI+ objects finalized on the finalizer thread while a later test draws can
+        /// crash the test host, so each test's garbage is finalized before the next test starts.
+        /// </summary>
+        public void Dispose()
+        {
+            ruhe();
+            ws.uhr.Stop();
+            ws.Dispose();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
 
         /// <summary>Regie starts the next train; its entrance wait is taken as passed.</summary>
         public Lok starte()
         {
             regie.maxAnzahlZuege = regie.Loks.Count + 1;
             regie.prepareLokStart(true);
+            ruhe();
             Lok lok = regie.Loks.Last();
             lok.Startzeit = DateTime.Now.AddSeconds(-30);
             return lok;
@@ -69,7 +101,7 @@ namespace Railway.Tests
         /// </summary>
         public Lok starteSpielMitRoute()
         {
-            ws.starteSpiel();
+            spiel();
             Lok lok = regie.Loks.Single();
             lok.Startzeit = DateTime.Now.AddSeconds(-30);
             foreach (int i in AnlageTests.RouteAb3[lok.Zielbahnhof]) ws.Hebel[i].KontrolleOnClick(null, EventArgs.Empty);

@@ -44,7 +44,7 @@ namespace Railway.Tests
             using (var sp = new Spiel())
             {
                 Weichensteller ws = sp.ws;
-                ws.starteSpiel();
+                sp.spiel();
                 sp.regie.Loks.Clear();
                 sp.regie.AnzahlLokFahrten[0, 0, 0] = 2;
                 ws.Hebel[0].Umstellungen = 30;

@@ -37,7 +37,7 @@ namespace Railway.Tests
             using (var sp = new Spiel())
             {
                 Weichensteller ws = sp.ws;
-                ws.starteSpiel();
+                sp.spiel();
                 sp.regie.Loks.Clear();
                 sp.setze(new Lok(2, 5, Color.Red));
                 sp.setze(new Lok(4, 6, Color.Blue));
@@ -50,7 +50,7 @@ namespace Railway.Tests
                 Assert.Equal(Spielabbruch.Kollision, sp.regie.Abbruch);
                 Assert.Contains(Sprache.tSpielendeKollision[s], ws.rtbMeldung.Text);
 
-                ws.starteSpiel();
+                sp.spiel();
                 Assert.True(ws.uhr.Enabled);
                 Assert.Equal(Spielabbruch.keinAbbruch, sp.regie.Abbruch);
                 Assert.Equal(0, sp.regie.zuege);
@@ -81,7 +81,7 @@ namespace Railway.Tests
             using (var sp = new Spiel())
             {
                 Weichensteller ws = sp.ws;
-                ws.starteSpiel();
+                sp.spiel();
                 sp.regie.Loks.Clear();
                 sp.hebel(10);
 
