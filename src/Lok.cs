@@ -727,7 +727,6 @@ namespace Railway
                         maxindex = Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[iindex, j]);
                         dindex = j;
                     }
-                    Position = Abschnitt.KurvenPunkte[iindex, dindex];
                     WinkelInKurve = WinkelInKurve + 9 * DeltaWinkel;
                     // If the turn happens at an axis angle, i.e. at the start of the curve, the
                     // angle steps back by one increment and DrehtAufKurvenbeginn is set.
@@ -740,6 +739,7 @@ namespace Railway
                     {
                         Winkel = (WinkelInKurve + dindex * DeltaWinkel + 360) % 360;
                     }
+                    Position = Abschnitt.KurvenPunkte[iindex, dindex];
                 }
                 // On an axis angle the old rear simply becomes the new front.
                 if (Winkel % 90 == 0)

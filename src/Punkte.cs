@@ -113,7 +113,7 @@ namespace Railway {
 				double tan2 = tan*tan;
 				double denominator = 1+tan2;
 				double p = (mx+tan2*xp-tan*(yp-my))/(1+tan2);
-				double q = (4*radius*radius-xp*xp*tan2-(yp-my)*(yp-my)-mx*mx+2*tan*xp*(yp-my))/denominator;
+				double q = (radius*radius-xp*xp*tan2-(yp-my)*(yp-my)-mx*mx+2*tan*xp*(yp-my))/denominator;
 				double xradicand = (p*p+q);
                 double sqrt = 0;
                 // A radicand at or below 0.001 means no hit or only a touching point, and is

@@ -34,6 +34,7 @@ namespace Railway {
 			}
 			dlgRoyalTrain.btnOK.Focus();
 			dlgRoyalTrain.ShowDialog();
+			dlgRoyalTrain.Dispose();
 		}
 
 		/// <summary>

@@ -34,7 +34,8 @@ namespace Railway {
 			Pen pensw2 = new Pen(Color.Black, 4);
 			SolidBrush pinsel = new SolidBrush(Color.Black);
 			SolidBrush rinsel = new SolidBrush(Color.Red);
-			gfx.DrawString(nummer.ToString(), new Font("Arial", 11, FontStyle.Bold), rinsel, 0, 20);
+			Font schrift = new Font("Arial", 11, FontStyle.Bold);
+			gfx.DrawString(nummer.ToString(), schrift, rinsel, 0, 20);
 
 			// The arm is drawn around (21,13); turning rotates it 45 degrees about that point for
 			// the turning aspect.
@@ -52,6 +53,7 @@ namespace Railway {
 			gfx.DrawLine(pensw, 19, 5, 19, 35);
 			gfx.FillPie(pinsel, 14, 8, 10, 10, 90, 180);
 
+			schrift.Dispose();
 			pinsel.Dispose();
 			rinsel.Dispose();
 			pensw.Dispose();

@@ -326,10 +326,10 @@ namespace Railway
 		//--------------------------------
 		public Sprache()
 		{
+			CultInfo		= new CultureInfo(2057) ;
 			indexSprache			= SpracheNachLCID();
 			// The constructor sets indexSprache as a side effect of SpracheNachLCID, so building a
 			// Sprache also changes the language for every user of the static tables.
-			CultInfo		= new CultureInfo(2057) ;
 		}
 		
 		//--------------------------------
@@ -337,8 +337,8 @@ namespace Railway
 		{
 			int sprach = Properties.Settings.Default.Sprache;
 
-			// This is reset on every call, so only the German branch below leaves a culture other
-			// than English UK (LCID 2057).
+			// This is reset on every call, so only German, saved or found below, leaves a culture
+			// other than English UK (LCID 2057).
 			CultInfo = new CultureInfo(2057); //default for speaker is english UK.
 			
 			// A negative value is the marker for "no language saved yet".
@@ -366,6 +366,7 @@ namespace Railway
 						break;
 				}
 			}
+			else if (sprach==0) CultInfo = new CultureInfo(1031);
 			
 			return sprach;
 		}

@@ -239,7 +239,8 @@ namespace Railway
             if ((e.ColumnIndex == -1) && (e.RowIndex == -1))
             {
                 erzeugeNormaleSortierung();
-                belegeStatistikGrid(Zugtyp);
+                if (rdbDetail.Checked) belegeStatistikGrid(Zugtyp);
+                else belegeSummaryGrid();
             }
             else
             {
@@ -658,6 +659,8 @@ namespace Railway
             Pen penAchse = new Pen(Color.Black, 2);
             SolidBrush sbPen = new SolidBrush(Color.Black);
             GraphicsPath gp = new GraphicsPath();
+            Font Schrift8 = new Font("Arial",8);
+            Font Schrift10 = new Font("Arial",10);
             // The translate puts the origin at the chart's bottom-left corner, 380 px down.
             g.Clear(BackColor);
 
@@ -671,12 +674,12 @@ namespace Railway
                 g.DrawLine(Stift,(i*60)-30,-2,(i*60)-30,2);
                 // Tick labels count samples from the left edge of the window, while the two end
                 // labels show the absolute bounds.
-                g.DrawString((i*10).ToString(),new Font("Arial",8),sbPen,i*60-5,4);
+                g.DrawString((i*10).ToString(),Schrift8,sbPen,i*60-5,4);
             }
             g.DrawLine(Stift,570,-2,570,2);
             g.DrawLine(Stift,600,-3,600,3);
-            g.DrawString(KSystem.untereGrenze.ToString(),new Font("Arial",10),sbPen,-10,5);
-            g.DrawString(KSystem.obereGrenze.ToString(),new Font("Arial",10),sbPen,590,5);
+            g.DrawString(KSystem.untereGrenze.ToString(),Schrift10,sbPen,-10,5);
+            g.DrawString(KSystem.obereGrenze.ToString(),Schrift10,sbPen,590,5);
 
             // Position y - Achse (Anzahl laufender Loks)
             g.DrawLine(penAchse,0,0,0,-110);
@@ -686,11 +689,11 @@ namespace Railway
                 g.DrawLine(Stift,-3,KSystem.StrichVertikal[i],3,KSystem.StrichVertikal[i]);
                 if (i == 0)
                 {
-                    g.DrawString(KSystem.TeilungVertikal[i], new Font("Arial", 10), sbPen, -16, KSystem.StrichVertikal[i] - 7);
+                    g.DrawString(KSystem.TeilungVertikal[i], Schrift10, sbPen, -16, KSystem.StrichVertikal[i] - 7);
                 }
                 else
                 {
-                    g.DrawString(KSystem.TeilungVertikal[i], new Font("Arial", 10), sbPen, -21, KSystem.StrichVertikal[i] - 7);
+                    g.DrawString(KSystem.TeilungVertikal[i], Schrift10, sbPen, -21, KSystem.StrichVertikal[i] - 7);
                 }
             }
             // Graph
@@ -710,6 +713,12 @@ namespace Railway
             }
             g.DrawPath(Stift, gp);
             g.ResetTransform();
+            Stift.Dispose();
+            penAchse.Dispose();
+            sbPen.Dispose();
+            gp.Dispose();
+            Schrift8.Dispose();
+            Schrift10.Dispose();
         }
         private Koordinatensystem konfiguriereKoordinatensystem()
         {
@@ -789,7 +798,15 @@ namespace Railway
                 g.DrawLine(penCover,new Point(-h+6,-1),new Point(-h+6,13));
                 g.FillEllipse(sBrushStar,-8,4,4,4);
                 g.ResetTransform();
+                penCover.Dispose();
+                penTransparent.Dispose();
+                rBrush.Dispose();
+                gpLife.Dispose();
+                gpStone.Dispose();
             }
+            sBrushStone.Dispose();
+            sBrushStar.Dispose();
+            cBrush.Dispose();
         }
         public string[] generateUebersicht()
         {

@@ -112,5 +112,14 @@ namespace Railway.Tests
                 Assert.Equal(Spielabbruch.Kollision, sp.regie.Abbruch);
             }
         }
+
+        [Fact]
+        public void SchraegeLinieSchneidetDenKreisMitSeinemRadius()
+        {
+            // Gerade unter 45° durch (0,0), Kreis um (10,10) mit Radius 5: Schnitt im Abstand 5 vor der Mitte
+            PointF p = Punkte.SchnittpunktMitKreis(0, 0, 0.25 * Math.PI, 10, 10, 5);
+            Assert.Equal(10 - 5 / Math.Sqrt(2), p.X, 3);
+            Assert.Equal(10 - 5 / Math.Sqrt(2), p.Y, 3);
+        }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -74,6 +76,14 @@ namespace Railway.Tests
                     Assert.Equal("3", stat.dgvStatistik[2, 1].Value);
                     Assert.Equal("45", stat.dgvStatistik[4, 1].Value);
                     Assert.Equal("", stat.dgvStatistik[0, 2].Value);
+
+                    // nach Sortieren stellt die Ecke oben links die Übersicht wieder her (Mono meldet
+                    // keinen Klick auf Kopfzellen, daher ruft der Test den Handler des Grids auf)
+                    stat.dgvStatistik.Sort(stat.dgvStatistik.Columns[0], ListSortDirection.Ascending);
+                    typeof(frmStatistik).GetMethod("dgvStatistik_CellClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(stat, new object[] { stat.dgvStatistik, new DataGridViewCellEventArgs(-1, -1) });
+                    Assert.Equal("3", stat.dgvStatistik[0, 0].Value);
+                    Assert.Equal("14", stat.dgvStatistik[0, 1].Value);
                 }
             }
         }
