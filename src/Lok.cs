@@ -35,7 +35,7 @@ namespace Railway
 
             // maxVelo also picks the target station: it must be 5, 6 or 7, or this index leaves
             // Bahnhof and throws. For example, maxVelo 6 gives Bahnhof[1] = 28.
-            ZielGleis = Bahnhof[maxVelo - 5];
+            ZielGleis = Bahnhof[maxVelo - Konstanten.MinimalgeschwindigkeitLok];
             Zielbahnhof = -1;
             counter = 0;
             Start = gleis;
@@ -309,7 +309,6 @@ namespace Railway
             List<Point> Loklinie = new List<Point>();
             if (Abschnitt.Strecke != GleisRichtung.Kurve)
             {
-                Loklinie.Clear();
                 for (int n = 0; n < Laenge; n++)
                 {
                     Loklinie.Add(new Point(Position.X - n * DeltaRichtung.X, Position.Y - n * DeltaRichtung.Y));
@@ -321,12 +320,11 @@ namespace Railway
         public void zeichneLok(Graphics g)
         {
             // Erzeugen der benötigten Pens und Brushes
-            Pen StrichFarbPen = new Pen(Farbe, 2);
-            Pen DicksterStrich = new Pen(StrichFarbe, 2);
-            Pen SpitzerDreck = new Pen(Farbe, 3);
-            SolidBrush StrichFarbBrush = new SolidBrush(Farbe);
-            SolidBrush SchornsteinBrush = new SolidBrush(Color.Gray);
-            SolidBrush SchornsteinungsBrush = new SolidBrush(Color.Black);
+            Pen FarbPen = new Pen(Farbe, 2);
+            Pen StrichFarbPen = new Pen(StrichFarbe, 2);
+            Pen FrontPen = new Pen(Farbe, 3);
+            SolidBrush ConnectorBrush = new SolidBrush(Color.Gray);
+            SolidBrush SchornsteinBrush = new SolidBrush(Color.Black);
             LinearGradientBrush FrontBrush = new LinearGradientBrush(new Point(-7, -1), new Point(-7, 15), Color.Black, Color.Silver);
             LinearGradientBrush FrontBrush2 = new LinearGradientBrush(new Point(-7, -2), new Point(-7, 14), Color.Silver, Color.Black);
             LinearGradientBrush FrontBrush3 = new LinearGradientBrush(new Point(-7, -5), new Point(-7, 11), Color.Black, Color.Silver);
@@ -428,8 +426,8 @@ namespace Railway
                                     , new byte[]{(byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line,
                                                                                (byte)PathPointType.Line});
                         g.FillPath(FrontBrush2, FrontArea);
-                        g.DrawLine(DicksterStrich, new Point(6 - Laenge, -9), new Point(6 - Laenge, 4));
-                        g.FillEllipse(SchornsteinungsBrush, -8, -4, 4, 4);
+                        g.DrawLine(StrichFarbPen, new Point(6 - Laenge, -9), new Point(6 - Laenge, 4));
+                        g.FillEllipse(SchornsteinBrush, -8, -4, 4, 4);
                     }
                     else
                     {
@@ -448,8 +446,8 @@ namespace Railway
                                     , new byte[]{(byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line,
                                                                                (byte)PathPointType.Line});
                         g.FillPath(FrontBrush3, FrontArea);
-                        g.DrawLine(DicksterStrich, new Point(8 - Laenge, 9), new Point(8 - Laenge, -4));
-                        g.FillEllipse(SchornsteinungsBrush, -8, 0, 4, 4);
+                        g.DrawLine(StrichFarbPen, new Point(8 - Laenge, 9), new Point(8 - Laenge, -4));
+                        g.FillEllipse(SchornsteinBrush, -8, 0, 4, 4);
 
                     }
                 }
@@ -482,8 +480,8 @@ namespace Railway
 
                         g.FillPath(FrontBrush2, FrontArea);
 
-                        g.DrawLine(DicksterStrich, new Point(6, -8), new Point(6, 4));
-                        g.FillEllipse(SchornsteinungsBrush, Laenge - 8, -4, 4, 4);
+                        g.DrawLine(StrichFarbPen, new Point(6, -8), new Point(6, 4));
+                        g.FillEllipse(SchornsteinBrush, Laenge - 8, -4, 4, 4);
                     }
                     else
                     {
@@ -508,14 +506,14 @@ namespace Railway
 
                         g.FillPath(FrontBrush3, FrontArea);
 
-                        g.DrawLine(DicksterStrich, new Point(8, 8), new Point(8, -4));
-                        g.FillEllipse(SchornsteinungsBrush, Laenge - 8, 0, 4, 4);
+                        g.DrawLine(StrichFarbPen, new Point(8, 8), new Point(8, -4));
+                        g.FillEllipse(SchornsteinBrush, Laenge - 8, 0, 4, 4);
                     }
                 }
 
-                g.FillPath(SchornsteinBrush, ConnectorArea);
-                g.DrawPath(SpitzerDreck, FrontArea);
-                g.DrawPath(StrichFarbPen, ConnectorArea);
+                g.FillPath(ConnectorBrush, ConnectorArea);
+                g.DrawPath(FrontPen, FrontArea);
+                g.DrawPath(FarbPen, ConnectorArea);
             }
             else
             {
@@ -563,12 +561,12 @@ namespace Railway
                 }
 
                 g.FillPath(FrontBrush, FrontArea);
-                g.FillPath(SchornsteinBrush, ConnectorArea);
+                g.FillPath(ConnectorBrush, ConnectorArea);
 
-                g.DrawPath(SpitzerDreck, FrontArea);
-                g.DrawPath(StrichFarbPen, ConnectorArea);
-                g.DrawLine(DicksterStrich, new Point(6 - Laenge, 0), new Point(6 - Laenge, 13));
-                g.FillEllipse(SchornsteinungsBrush, -8, 4, 4, 4);
+                g.DrawPath(FrontPen, FrontArea);
+                g.DrawPath(FarbPen, ConnectorArea);
+                g.DrawLine(StrichFarbPen, new Point(6 - Laenge, 0), new Point(6 - Laenge, 13));
+                g.FillEllipse(SchornsteinBrush, -8, 4, 4, 4);
             }
 
             // The transform is reset before the smoke is drawn because the smoke positions are in
@@ -586,12 +584,11 @@ namespace Railway
             }
             // All pens, brushes and paths are created anew on every frame, so they are released
             // here to avoid leaking GDI handles.
+            FarbPen.Dispose();
+            FrontPen.Dispose();
             StrichFarbPen.Dispose();
-            SpitzerDreck.Dispose();
-            DicksterStrich.Dispose();
-            SchornsteinungsBrush.Dispose();
             SchornsteinBrush.Dispose();
-            StrichFarbBrush.Dispose();
+            ConnectorBrush.Dispose();
             FrontBrush.Dispose();
             FrontBrush3.Dispose();
             FrontBrush2.Dispose();
@@ -709,23 +706,23 @@ namespace Railway
             }
             else
             {
-                int iindex = 0;
-                int dindex = 0;
-                int maxindex;
+                int reihe = 0;
+                int punkt = 0;
+                int minAbstand;
 
                 if (Abschnitt.Strecke == GleisRichtung.Kurve)
                 {
                     // The row of KurvenPunkte is chosen by the already flipped clockwise value.
-                    iindex = (clockwise ? 0 : 1);
-                    maxindex = Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[iindex, 0]);
+                    reihe = (clockwise ? 0 : 1);
+                    minAbstand = Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[reihe, 0]);
                     // This walks the 9 curve points while they get closer to the old rear and
-                    // stops at the first one that gets farther away. dindex is then the nearest
+                    // stops at the first one that gets farther away. punkt is then the nearest
                     // point on that monotone stretch, and the new front is placed there.
                     for (int j = 1; j < 9; j++)
                     {
-                        if (Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[iindex, j]) > maxindex) break;
-                        maxindex = Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[iindex, j]);
-                        dindex = j;
+                        if (Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[reihe, j]) > minAbstand) break;
+                        minAbstand = Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[reihe, j]);
+                        punkt = j;
                     }
                     WinkelInKurve = WinkelInKurve + 9 * DeltaWinkel;
                     // If the turn happens at an axis angle, i.e. at the start of the curve, the
@@ -737,9 +734,9 @@ namespace Railway
                     }
                     else
                     {
-                        Winkel = (WinkelInKurve + dindex * DeltaWinkel + 360) % 360;
+                        Winkel = (WinkelInKurve + punkt * DeltaWinkel + 360) % 360;
                     }
-                    Position = Abschnitt.KurvenPunkte[iindex, dindex];
+                    Position = Abschnitt.KurvenPunkte[reihe, punkt];
                 }
                 // On an axis angle the old rear simply becomes the new front.
                 if (Winkel % 90 == 0)
@@ -768,10 +765,10 @@ namespace Railway
             GleisRichtung letztGR = letzterStreckenabschnitt.Strecke;
             // DrehRichtung wird zwischengelagert, denn er wird nach der Drehung umgekehrt. 
             Fahrtrichtung fRichtung = letzteRichtung;
-            int maxindex = 0;
+            int minAbstand = 0;
 
-            int imi = 0;
-            int dmi = 0;
+            int reihe = 0;
+            int punkt = 0;
 
             if (AktGR != GleisRichtung.Kurve && letztGR != GleisRichtung.Kurve)
             {
@@ -825,25 +822,25 @@ namespace Railway
                 // than its end point.
                 clockwise = (Punkte.pAbstand(Position, Abschnitt.Start) < Punkte.pAbstand(Position, Abschnitt.Ende));
 
-                imi = (clockwise ? 0 : 1);
-                maxindex = Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[imi, 0]);
+                reihe = (clockwise ? 0 : 1);
+                minAbstand = Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[reihe, 0]);
                 // As in dreheLok, this looks for the curve point nearest the rear, stopping as
                 // soon as the distance grows.
                 for (int j = 1; j < 9; j++)
                 {
-                    if (Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[imi, j]) > maxindex) break;
-                    maxindex = Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[imi, j]);
-                    dmi = j;
+                    if (Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[reihe, j]) > minAbstand) break;
+                    minAbstand = Punkte.pAbstand(Ende, Abschnitt.KurvenPunkte[reihe, j]);
+                    punkt = j;
                 }
-                Position = Abschnitt.KurvenPunkte[imi, dmi];
+                Position = Abschnitt.KurvenPunkte[reihe, punkt];
 
                 // Coming from a curve, the stored curve angle is turned by 180 degrees. Coming
                 // from a straight, the current Winkel is used.
                 WinkelInKurve = (AktGR == GleisRichtung.Kurve ? (WinkelInKurve + 180) % 360 : Winkel % 360);
                 DeltaWinkel = (clockwise ? -10 : 10);
-                // Example: WinkelInKurve 90, dmi 3, clockwise (DeltaWinkel -10) gives (90 - 30 +
+                // Example: WinkelInKurve 90, punkt 3, clockwise (DeltaWinkel -10) gives (90 - 30 +
                 // 360) % 360 = 60.
-                Winkel = (WinkelInKurve + dmi * DeltaWinkel + 360) % 360;
+                Winkel = (WinkelInKurve + punkt * DeltaWinkel + 360) % 360;
 
                 letzterAbschnitt = abschnitt;
                 abschnitt = Abschnitt.nummer - 1;
@@ -948,7 +945,7 @@ namespace Railway
         /// Laenge is the engine length in pixels. It is used for the rear position, the overlap
         /// test and the body shapes.
         /// </summary>
-        public readonly int Laenge = 22;
+        public readonly int Laenge = Konstanten.LaengeLok;
         public Point DeltaRichtung;
         public int Winkel;
         public int WinkelInKurve;
