@@ -299,8 +299,7 @@ namespace Railway
             {
                 dgvSumme.Columns[i].Width = dgvStatistik.Columns[i].Width;
             }
-            if(rdbDetail.Checked) dgvSumme.Rows[0].HeaderCell.Value = Sprache.tSumme[Sprache.indexSprache];
-            else dgvSumme.Rows[0].HeaderCell.Value = Sprache.tSumme[Sprache.indexSprache];
+            dgvSumme.Rows[0].HeaderCell.Value = Sprache.tSumme[Sprache.indexSprache];
             setzeDividerInGrid(dgvSumme);
         }
         private void setzeDividerInGrid(DataGridView dgv)
@@ -468,7 +467,7 @@ namespace Railway
                     if (AnzahlLokFahrten[i, j, (int)Zugtyp] > 0)
                     {
                         // For example, 5 turnarounds over 3 trips show "1.7".
-                        dgvStatistik[3 * i + 2, j].Value = ((float)Uturn[i, j, (int)Zugtyp]/(float)AnzahlLokFahrten[i, j, (int)Zugtyp]).ToString("0.0");
+                        dgvStatistik[3 * i + 2, j].Value = ((float)Uturn[i, j, (int)Zugtyp]/AnzahlLokFahrten[i, j, (int)Zugtyp]).ToString("0.0");
                     }
                     else dgvStatistik[3 * i + 2, j].Value = "0.0";
                     sum[3 * i + 2] += Uturn[i, j, (int)Zugtyp];
@@ -487,7 +486,7 @@ namespace Railway
                 dgvSumme[3 * i, 0].Value = sum[3 * i];
                 if (sum[3 * i + 1] > 0) dgvSumme[3 * i + 1, 0].Value = (sum[3 * i + 1]/sum[3 * i]);
                 else dgvSumme[3 * i + 1, 0].Value = 0;
-                if (sum[3 * i] > 0) dgvSumme[3 * i + 2, 0].Value = ((float)sum[3 * i + 2] / (float)sum[3 * i]).ToString("0.0");
+                if (sum[3 * i] > 0) dgvSumme[3 * i + 2, 0].Value = ((float)sum[3 * i + 2] / sum[3 * i]).ToString("0.0");
                 else dgvSumme[3 * i + 2, 0].Value = "0.0";
             }
         }
@@ -616,9 +615,9 @@ namespace Railway
         {
             // There are two x-position sets, one per grid layout, so each station icon sits over
             // its columns.
-            int[] korrektur = { 174, 360, 555 };
-            int[] Korrektur = { 181, 241, 306 };
-            int[] breite = bDetail ? korrektur : Korrektur;
+            int[] xDetail = { 174, 360, 555 };
+            int[] xUebersicht = { 181, 241, 306 };
+            int[] xStation = bDetail ? xDetail : xUebersicht;
             for (int i = 0; i < 3; i++)
             {
                 //alten Bahnhof löschen
@@ -628,7 +627,7 @@ namespace Railway
                 pbStation[i] = new PictureBox();
                 pbStation[i].Parent = this;
                 //Position im FrmStatistik
-                pbStation[i].Left = breite[i];
+                pbStation[i].Left = xStation[i];
                 pbStation[i].Top = 12;
                 //Größe des neuen Bahnhofs
                 pbStation[i].Size = new Size(35, 26);
@@ -657,7 +656,7 @@ namespace Railway
         {
             Pen Stift = new Pen(Color.Black, 1);
             Pen penAchse = new Pen(Color.Black, 2);
-            SolidBrush sbPen = new SolidBrush(Color.Black);
+            SolidBrush sbSchrift = new SolidBrush(Color.Black);
             GraphicsPath gp = new GraphicsPath();
             Font Schrift8 = new Font("Arial",8);
             Font Schrift10 = new Font("Arial",10);
@@ -674,12 +673,12 @@ namespace Railway
                 g.DrawLine(Stift,(i*60)-30,-2,(i*60)-30,2);
                 // Tick labels count samples from the left edge of the window, while the two end
                 // labels show the absolute bounds.
-                g.DrawString((i*10).ToString(),Schrift8,sbPen,i*60-5,4);
+                g.DrawString((i*10).ToString(),Schrift8,sbSchrift,i*60-5,4);
             }
             g.DrawLine(Stift,570,-2,570,2);
             g.DrawLine(Stift,600,-3,600,3);
-            g.DrawString(KSystem.untereGrenze.ToString(),Schrift10,sbPen,-10,5);
-            g.DrawString(KSystem.obereGrenze.ToString(),Schrift10,sbPen,590,5);
+            g.DrawString(KSystem.untereGrenze.ToString(),Schrift10,sbSchrift,-10,5);
+            g.DrawString(KSystem.obereGrenze.ToString(),Schrift10,sbSchrift,590,5);
 
             // Position y - Achse (Anzahl laufender Loks)
             g.DrawLine(penAchse,0,0,0,-110);
@@ -689,11 +688,11 @@ namespace Railway
                 g.DrawLine(Stift,-3,KSystem.StrichVertikal[i],3,KSystem.StrichVertikal[i]);
                 if (i == 0)
                 {
-                    g.DrawString(KSystem.TeilungVertikal[i], Schrift10, sbPen, -16, KSystem.StrichVertikal[i] - 7);
+                    g.DrawString(KSystem.TeilungVertikal[i], Schrift10, sbSchrift, -16, KSystem.StrichVertikal[i] - 7);
                 }
                 else
                 {
-                    g.DrawString(KSystem.TeilungVertikal[i], Schrift10, sbPen, -21, KSystem.StrichVertikal[i] - 7);
+                    g.DrawString(KSystem.TeilungVertikal[i], Schrift10, sbSchrift, -21, KSystem.StrichVertikal[i] - 7);
                 }
             }
             // Graph
@@ -715,7 +714,7 @@ namespace Railway
             g.ResetTransform();
             Stift.Dispose();
             penAchse.Dispose();
-            sbPen.Dispose();
+            sbSchrift.Dispose();
             gp.Dispose();
             Schrift8.Dispose();
             Schrift10.Dispose();
@@ -764,48 +763,46 @@ namespace Railway
             // before painting.
             int[] X = {185,250,315};
             Point p = new Point(0,219);
-            Pen penCover;
+            Pen penConnector;
             Color[] cColor = {Color.Brown,Color.White,Color.Black};
-            SolidBrush sBrushStone = new SolidBrush(Color.Gray);
-            SolidBrush sBrushStar = new SolidBrush(Color.Black);
+            SolidBrush sBrushConnector = new SolidBrush(Color.Gray);
+            SolidBrush sBrushSchornstein = new SolidBrush(Color.Black);
             // The brush coordinates are local to each icon because it is used after
             // TranslateTransform. The triangular blend puts Silver in the middle and Black at the
             // top and bottom.
             LinearGradientBrush cBrush = new LinearGradientBrush(new Point(-7,-1),new Point(-7,15),Color.Black,Color.Silver);
             cBrush.SetBlendTriangularShape(0.5f,1.0f);
-            int h = 22;
+            int laenge = Konstanten.LaengeLok;
             bool[] show = {rdbRoyal.Visible,rdbGipfel.Visible,rdbProtestler.Visible};
             for (int j = 0; j < 3; j++)
             {
                 if(!show[j]) continue;
-                penCover = new Pen(cColor[j],2);
-                Pen penTransparent = new Pen(cColor[j],3);
-                SolidBrush rBrush = new SolidBrush(cColor[j]);
+                penConnector = new Pen(cColor[j],2);
+                Pen penFront = new Pen(cColor[j],3);
                 p.X = X[j];
                 // Lok zeichnen
                 g.TranslateTransform(p.X, p.Y);
-                Point[] pLife = {new Point(-16,-1),new Point(0,-1),new Point(0,13),new Point(-16,13)};
+                Point[] pFront = {new Point(-16,-1),new Point(0,-1),new Point(0,13),new Point(-16,13)};
                 // Point type 0 starts a figure and 1 draws a line, so the path is open. DrawPath
                 // draws three sides, while FillPath closes it.
-                GraphicsPath gpLife = new GraphicsPath(pLife,new Byte[] {0,1,1,1});
-                // With h = 22 the stone block is 6 px wide and touches the body at x = -16.
-                Point[] pStone = {new Point(-h+6,-1),new Point(-h,-1),new Point(-h,14),new Point(-h+6,14)};
-                GraphicsPath gpStone = new GraphicsPath(pStone,new Byte[] {0,1,1,1});
-                g.FillPath(cBrush,gpLife);
-                g.FillPath(sBrushStone,gpStone);
-                g.DrawPath(penTransparent,gpLife);
-                g.DrawPath(penCover,gpStone);
-                g.DrawLine(penCover,new Point(-h+6,-1),new Point(-h+6,13));
-                g.FillEllipse(sBrushStar,-8,4,4,4);
+                GraphicsPath gpFront = new GraphicsPath(pFront,new Byte[] {0,1,1,1});
+                // With laenge = 22 the connector block is 6 px wide and touches the body at x = -16.
+                Point[] pConnector = {new Point(-laenge+6,-1),new Point(-laenge,-1),new Point(-laenge,14),new Point(-laenge+6,14)};
+                GraphicsPath gpConnector = new GraphicsPath(pConnector,new Byte[] {0,1,1,1});
+                g.FillPath(cBrush,gpFront);
+                g.FillPath(sBrushConnector,gpConnector);
+                g.DrawPath(penFront,gpFront);
+                g.DrawPath(penConnector,gpConnector);
+                g.DrawLine(penConnector,new Point(-laenge+6,-1),new Point(-laenge+6,13));
+                g.FillEllipse(sBrushSchornstein,-8,4,4,4);
                 g.ResetTransform();
-                penCover.Dispose();
-                penTransparent.Dispose();
-                rBrush.Dispose();
-                gpLife.Dispose();
-                gpStone.Dispose();
+                penConnector.Dispose();
+                penFront.Dispose();
+                gpFront.Dispose();
+                gpConnector.Dispose();
             }
-            sBrushStone.Dispose();
-            sBrushStar.Dispose();
+            sBrushConnector.Dispose();
+            sBrushSchornstein.Dispose();
             cBrush.Dispose();
         }
         public string[] generateUebersicht()
@@ -819,7 +816,7 @@ namespace Railway
             // from the last belegeStatistikGrid call, so they reflect the train type shown last.
             data[4] = dgvWeichen[12, 0].Value.ToString();
             // With no trips at all the float division gives NaN rather than an exception.
-            data[5] = ((float)(sum[2]+sum[5]+sum[8])/(float)(sum[0]+sum[3]+sum[6])).ToString("0.0");
+            data[5] = ((float)(sum[2]+sum[5]+sum[8])/(sum[0]+sum[3]+sum[6])).ToString("0.0");
             data[6] = lblGrad.Text;
             data[7] = berechneDauer("absolut");
             data[8] = lblZeit.Text;
@@ -832,12 +829,12 @@ namespace Railway
             // per ten trips: 45 trips give Mittel 4 and data[0] "11.3". Under 10 trips Mittel is
             // 0, and the float divisions yield infinity or NaN text instead of throwing.
             float Mittel = ((sum[0]+sum[3]+sum[6])/10);
-            data[0] = ((float)(sum[0] + sum[3] + sum[6]) / Mittel).ToString("0.0");
-            data[1] = ((float)(sum[0]) / Mittel).ToString("0.0");
-            data[2] = ((float)(sum[3]) / Mittel).ToString("0.0");
-            data[3] = ((float)(sum[6]) / Mittel).ToString("0.0");
+            data[0] = ((sum[0] + sum[3] + sum[6]) / Mittel).ToString("0.0");
+            data[1] = (sum[0] / Mittel).ToString("0.0");
+            data[2] = (sum[3] / Mittel).ToString("0.0");
+            data[3] = (sum[6] / Mittel).ToString("0.0");
             data[4] = (Convert.ToDouble(dgvWeichen[12, 0].Value) / Mittel).ToString("0.0");
-            data[5] = ((float)(sum[2] + sum[5] + sum[8]) / (float)(sum[0] + sum[3] + sum[6])).ToString("0.0");
+            data[5] = ((float)(sum[2] + sum[5] + sum[8]) / (sum[0] + sum[3] + sum[6])).ToString("0.0");
             data[6] = lblGrad.Text;
             data[7] = berechneDauer("avg");
             data[8] = "---";
