@@ -128,7 +128,7 @@ namespace Railway
                 // The wait is 5 seconds for Startweiche 15 and 10 seconds for the others. Between
                 // 0.7 s and the wait limit the locomotive stays put unless vorEinfahrt has been
                 // cleared.
-                int warteZeit = (Loks[i].Startweiche == 15) ? 5 : 10;
+                int warteZeit = (Loks[i].Startweiche == 15) ? 5 : Konstanten.VerzoegerungBeiEinfahrt;
                 if (Loks[i].Laufzeit > 700 && Loks[i].Laufzeit < 1000*warteZeit)
                 {
                     // Version 2.0.5: Lok etwas 'früher' starten ?
@@ -269,7 +269,7 @@ namespace Railway
                 }
                 else
                     Lok.Position = (Lok.clockwise) ? Lok.Abschnitt.KurvenPunkte[0, istPosition] : 
-                                                     Lok.Position = Lok.Abschnitt.KurvenPunkte[1, istPosition];
+                                                     Lok.Abschnitt.KurvenPunkte[1, istPosition];
             }
             else
             {
@@ -336,7 +336,7 @@ namespace Railway
                 entfernungEnde = Punkte.pAbstand(Lok.Position, Lok.Abschnitt.Ende);
                 // The direction on the new section is clockwise when the locomotive is closer to
                 // its start.
-                Lok.clockwise = (entfernungStart > entfernungEnde) ? false : true;
+                Lok.clockwise = entfernungStart <= entfernungEnde;
                 // Version 1.2: die Lok wird vor der Rechnung gedreht
                 // die Richtung in Kurven ergibt sich aus dem Winkel
 
@@ -385,13 +385,13 @@ namespace Railway
             {   //next : Ausgangsweiche im Uhrzeigersinn
                 // nextWeiche and lastWeiche are taken from the section ends in the direction of
                 // travel, and become null where there is no switch.
-                Lok.nextWeiche = (Lok.Abschnitt.Weiche_Ende != null) ? Lok.nextWeiche = Lok.Abschnitt.Weiche_Ende : null;
-                Lok.lastWeiche = (Lok.Abschnitt.Weiche_Start != null) ? Lok.lastWeiche = Lok.Abschnitt.Weiche_Start : null;
+                Lok.nextWeiche = Lok.Abschnitt.Weiche_Ende;
+                Lok.lastWeiche = Lok.Abschnitt.Weiche_Start;
             }
             else
             {   //next : Ausgangsweiche gegen den Uhrzeigersinn           
-                Lok.nextWeiche = (Lok.Abschnitt.Weiche_Start != null) ? Lok.nextWeiche = Lok.Abschnitt.Weiche_Start : null;
-                Lok.lastWeiche = (Lok.Abschnitt.Weiche_Ende != null) ? Lok.lastWeiche = Lok.Abschnitt.Weiche_Ende : null;
+                Lok.nextWeiche = Lok.Abschnitt.Weiche_Start;
+                Lok.lastWeiche = Lok.Abschnitt.Weiche_Ende;
             }
 
             // -----------------------------------------------------
@@ -464,11 +464,11 @@ namespace Railway
             const int ZeY = 363;
             const int ZeX = 128;
             const int ZeL = 79;
-            bool lok0IstZeche = (lok0.Mitte.X == ZeX && lok0.Mitte.Y > ZeY && lok0.Mitte.Y < ZeY + ZeL) ? true : false;
-            bool lok1IstZeche = (lok1.Mitte.X == ZeX && lok1.Mitte.Y > ZeY && lok1.Mitte.Y < ZeY + ZeL) ? true : false;
-            if (lok0IstZeche)
+            bool lok0ImBahnhof = (lok0.Mitte.X == ZeX && lok0.Mitte.Y > ZeY && lok0.Mitte.Y < ZeY + ZeL);
+            bool lok1ImBahnhof = (lok1.Mitte.X == ZeX && lok1.Mitte.Y > ZeY && lok1.Mitte.Y < ZeY + ZeL);
+            if (lok0ImBahnhof)
             {
-                if (lok1IstZeche)
+                if (lok1ImBahnhof)
                 {
                     int dist1 = Math.Abs(ZeY + ZeL / 2 - lok0.Mitte.Y);
                     int dist2 = Math.Abs(ZeY + ZeL / 2 - lok1.Mitte.Y);
@@ -489,60 +489,60 @@ namespace Railway
                 }
             }
             // Bahnhof Kasseneck
-            const int KeY = 548;
-            const int KeX = 411;
+            const int KeX = 548;
+            const int KeY = 411;
             const int KeL = 105;
-            // In the Kasseneck and Pocahontas stations the track is horizontal: the *X constant is
-            // compared with Y and the *Y constant with X. Moving to the far end adds 15 pixels.
-            lok0IstZeche = (lok0.Mitte.Y == KeX && lok0.Mitte.X > KeY && lok0.Mitte.X < KeY + KeL) ? true : false;
-            lok1IstZeche = (lok1.Mitte.Y == KeX && lok1.Mitte.X > KeY && lok1.Mitte.X < KeY + KeL) ? true : false;
-            if (lok0IstZeche)
+            // In the Kasseneck and Pocahontas stations the track is horizontal. Moving to the far
+            // end adds 15 pixels.
+            lok0ImBahnhof = (lok0.Mitte.Y == KeY && lok0.Mitte.X > KeX && lok0.Mitte.X < KeX + KeL);
+            lok1ImBahnhof = (lok1.Mitte.Y == KeY && lok1.Mitte.X > KeX && lok1.Mitte.X < KeX + KeL);
+            if (lok0ImBahnhof)
             {
-                if (lok1IstZeche)
+                if (lok1ImBahnhof)
                 {
-                    int dist1 = Math.Abs(KeY + KeL / 2 - lok0.Mitte.X);
-                    int dist2 = Math.Abs(KeY + KeL / 2 - lok1.Mitte.X);
+                    int dist1 = Math.Abs(KeX + KeL / 2 - lok0.Mitte.X);
+                    int dist2 = Math.Abs(KeX + KeL / 2 - lok1.Mitte.X);
                     if (dist1 > dist2)
                     {
-                        if (lok0.Mitte.X <= KeY + KeL / 2)
-                            lok0.Position = new Point(KeY, KeX);
+                        if (lok0.Mitte.X <= KeX + KeL / 2)
+                            lok0.Position = new Point(KeX, KeY);
                         else
-                            lok0.Position = new Point(KeY + KeL + 15, KeX);
+                            lok0.Position = new Point(KeX + KeL + 15, KeY);
                     }
                     else
                     {
-                        if (lok1.Mitte.X <= KeY + KeL / 2)
-                            lok1.Position = new Point(KeY, KeX);
+                        if (lok1.Mitte.X <= KeX + KeL / 2)
+                            lok1.Position = new Point(KeX, KeY);
                         else
-                            lok1.Position = new Point(KeY + KeL + 15, KeX);
+                            lok1.Position = new Point(KeX + KeL + 15, KeY);
                     }
                 }
             }
             // Bahnhof Pocahontas
-            const int PoY = 676;
-            const int PoX = 235;
+            const int PoX = 676;
+            const int PoY = 235;
             const int PoL = 105;
-            lok0IstZeche = (lok0.Mitte.Y == PoX && lok0.Mitte.X > PoY && lok0.Mitte.X < PoY + PoL) ? true : false;
-            lok1IstZeche = (lok1.Mitte.Y == PoX && lok1.Mitte.X > PoY && lok1.Mitte.X < PoY + PoL) ? true : false;
-            if (lok0IstZeche)
+            lok0ImBahnhof = (lok0.Mitte.Y == PoY && lok0.Mitte.X > PoX && lok0.Mitte.X < PoX + PoL);
+            lok1ImBahnhof = (lok1.Mitte.Y == PoY && lok1.Mitte.X > PoX && lok1.Mitte.X < PoX + PoL);
+            if (lok0ImBahnhof)
             {
-                if (lok1IstZeche)
+                if (lok1ImBahnhof)
                 {
-                    int dist1 = Math.Abs(PoY + PoL / 2 - lok0.Mitte.X);
-                    int dist2 = Math.Abs(PoY + PoL / 2 - lok1.Mitte.X);
+                    int dist1 = Math.Abs(PoX + PoL / 2 - lok0.Mitte.X);
+                    int dist2 = Math.Abs(PoX + PoL / 2 - lok1.Mitte.X);
                     if (dist1 > dist2)
                     {
-                        if (lok0.Mitte.X <= PoY + PoL / 2)
-                            lok0.Position = new Point(PoY, PoX);
+                        if (lok0.Mitte.X <= PoX + PoL / 2)
+                            lok0.Position = new Point(PoX, PoY);
                         else
-                            lok0.Position = new Point(PoY + PoL + 15, PoX);
+                            lok0.Position = new Point(PoX + PoL + 15, PoY);
                     }
                     else
                     {
-                        if (lok1.Mitte.X <= PoY + PoL / 2)
-                            lok1.Position = new Point(PoY, PoX);
+                        if (lok1.Mitte.X <= PoX + PoL / 2)
+                            lok1.Position = new Point(PoX, PoY);
                         else
-                            lok1.Position = new Point(PoY + PoL + 15, PoX);
+                            lok1.Position = new Point(PoX + PoL + 15, PoY);
                     }
                 }
             }
