@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Media;
 using System.Linq;
-using EC = Railway.Properties.Resources;
 
 namespace Railway
 {
@@ -55,7 +54,7 @@ namespace Railway
             this.Signale = Signale;
             this.Hebel = Hebel;
             this.LokFarbe = LokFarbe;
-            lastGleis = lastlastGleis = 3;
+            lastGleis = lastlastGleis = Konstanten.startgleis;
             Fahrt = new LokMotion(Modell, Signale, Hebel);
             sound.LoadAsync();
             initialisieren();
@@ -67,7 +66,7 @@ namespace Railway
             rtSzenario = null;
             maxAnzahlZuege = 0;
             AnzahlAktiveLoks.Clear();
-            lastGleis = lastlastGleis = 3;
+            lastGleis = lastlastGleis = Konstanten.startgleis;
             Abbruch = Spielabbruch.keinAbbruch;
             bRoyalTrainStarten = false;
             bRoyalTrainFaehrt = false;
@@ -97,7 +96,7 @@ namespace Railway
             // more; a maximum of 0 then blocks all starts.
             if (test && Loks.Count > (maxAnzahlZuege - 1)) return;
             int Farbe = zufall.Next(3);
-            int startGleis = 3;
+            int startGleis = Konstanten.startgleis;
             // Once the live trains plus the count of arrivals reach 3, the start track is drawn at
             // random; before that every train enters on track 3.
             if (Loks.Count + zuege >= 3)
@@ -109,7 +108,7 @@ namespace Railway
             // the scenario have been started and exactly 3 protester trains have gone out.
             if (szenario > 1 && Loks.Count == 0 &&
                 anzahlGestarteteGipfelLoks == Konstanten.AnzahlGipfelLoks[szenario] &&
-                anzahlGestarteteProtestlerLoks == 3) // Reset Royal Spielstart
+                anzahlGestarteteProtestlerLoks == Konstanten.AnzahlProtestLoks) // Reset Royal Spielstart
             {
                 szenario = 0;
                 rtSzenario = null;
@@ -119,14 +118,14 @@ namespace Railway
             switch (szenario)
             {
                 case 0: // std. Einstieg / Abbrecher
-                    neueLok = new Lok(startGleis, Farbe + 5, LokFarbe[Farbe]);
+                    neueLok = new Lok(startGleis, Farbe + Konstanten.MinimalgeschwindigkeitLok, LokFarbe[Farbe]);
                     // The colour index is stored as Farbe + 5 and read back through maxVelo, so
                     // the target station is maxVelo - 5, in the range 0 to 2.
-                    neueLok.Zielbahnhof = neueLok.maxVelo - 5;
+                    neueLok.Zielbahnhof = neueLok.maxVelo - Konstanten.MinimalgeschwindigkeitLok;
                     erfasseStatistikdaten(neueLok);
                     break;
                 case 2: // Gipfelphase
-                    if (anzahlGestarteteGipfelLoks < 7)
+                    if (anzahlGestarteteGipfelLoks < Konstanten.AnzahlGipfelLoksGruppe1)
                     {
                         neueLok = new GipfelLok(startGleis);
                         anzahlGestarteteGipfelLoks++;
@@ -138,11 +137,11 @@ namespace Railway
                     // The summit-train quota grows with the stations the royal train has passed: 7
                     // at first, 14 after one and 20 after two or more.
                     if (anzahlRoyalDurchStation == 0)
-                        sollGLoks = 7;
+                        sollGLoks = Konstanten.AnzahlGipfelLoksGruppe1;
                     else if (anzahlRoyalDurchStation == 1)
-                        sollGLoks = 7 + 7;
+                        sollGLoks = Konstanten.AnzahlGipfelLoksGruppe1 + Konstanten.AnzahlGipfelLoksGruppe2;
                     else if (anzahlRoyalDurchStation > 1)
-                        sollGLoks = 7 + 7 + 6;
+                        sollGLoks = Konstanten.AnzahlGipfelLoksGruppe1 + Konstanten.AnzahlGipfelLoksGruppe2 + Konstanten.AnzahlGipfelLoksGruppe3;
                     if (anzahlGestarteteGipfelLoks < sollGLoks)
                     {
                         neueLok = new GipfelLok(startGleis);
@@ -182,9 +181,9 @@ namespace Railway
                     ap = anzahlGestarteteProtestlerLoks + anzahlGestarteteGipfelLoks;
                     int sollGipfelloks = 0;
                     if (anzahlRoyalDurchStation == 1)
-                        sollGipfelloks = 7 + 7;
+                        sollGipfelloks = Konstanten.AnzahlGipfelLoksGruppe1 + Konstanten.AnzahlGipfelLoksGruppe2;
                     else if (anzahlRoyalDurchStation > 1)
-                        sollGipfelloks = 7 + 7 + 6;
+                        sollGipfelloks = Konstanten.AnzahlGipfelLoksGruppe1 + Konstanten.AnzahlGipfelLoksGruppe2 + Konstanten.AnzahlGipfelLoksGruppe3;
                     if (ap < rtSzenario.istGipfelLok.Count)
                     {
                         if (!rtSzenario.istGipfelLok[ap])  // naechste Lok ist ein Protestler
@@ -229,7 +228,7 @@ namespace Railway
             {
                 neueLok.letzterAbschnitt = neueLok.abschnitt;
                 // Trains on track 3 enter after 5 seconds and all other tracks after 10 seconds.
-                neueLok.Einfahrt = (startGleis != 3) ? DateTime.Now.AddSeconds(10) : DateTime.Now.AddSeconds(5);
+                neueLok.Einfahrt = (startGleis != Konstanten.startgleis) ? DateTime.Now.AddSeconds(Konstanten.VerzoegerungBeiEinfahrt) : DateTime.Now.AddSeconds(5);
                 neueLok.Abschnitt = Modell.gleis[neueLok.abschnitt];
                 neueLok.Position = ((neueLok.clockwise)) ? neueLok.Abschnitt.Start : neueLok.Abschnitt.Ende;
                 // A start at (900, 499) is moved 10 pixels left to (890, 499).
@@ -258,7 +257,7 @@ namespace Railway
         }
         private int ermittleStartgleis()
         {
-            int startGleis = 3;
+            int startGleis = Konstanten.startgleis;
             bool FreierStart = true;
             // This loops until a track is accepted. If every track stays blocked, for example
             // while the royal train holds all five starts, the loop never ends.
@@ -362,7 +361,7 @@ namespace Railway
             int startGleis = ermittleStartgleis();
             Royal = new RoyalLok(startGleis);
             Royal.letzterAbschnitt = Royal.abschnitt;
-            Royal.Einfahrt = DateTime.Now.AddSeconds(10);
+            Royal.Einfahrt = DateTime.Now.AddSeconds(Konstanten.VerzoegerungBeiEinfahrt);
             Royal.Abschnitt = Modell.gleis[Royal.abschnitt];
             Royal.Position = ((Royal.clockwise)) ? Royal.Abschnitt.Start : Royal.Abschnitt.Ende;
             Royal.Startzeit = DateTime.Now;
@@ -397,7 +396,7 @@ namespace Railway
                         zuege++;
                         // Every hundredth arrival raises the royal signal, for example at the
                         // 100th and the 200th.
-                        if (zuege % 100 == 0) bRoyalSignal = true;
+                        if (zuege % Konstanten.LoksVorRoyal == 0) bRoyalSignal = true;
                         // The third index of the statistics is 0 for a normal train, 1 for the
                         // royal train, 2 for a summit train and 3 for a protester train.
                         int lokType = 0;
@@ -488,13 +487,13 @@ namespace Railway
                     Loks[i].dreheLok(Modell.gleis[Loks[i].letzterAbschnitt], test);
                 }
                 ((RoyalLok)Loks[i]).ZeitImBahnhof = 0;
-                ((RoyalLok)Loks[i]).aktuelleVelo = ((RoyalLok)Loks[i]).maxVelo;
+                Loks[i].aktuelleVelo = Loks[i].maxVelo;
                 Kommentar = "";
             }
             else if (((RoyalLok)Loks[i]).ZeitImBahnhof == -20)  // timer: royaltrain ist im Bahnhof
             {
                 ((RoyalLok)Loks[i]).ZeitImBahnhof = 0;
-                ((RoyalLok)Loks[i]).aktuelleVelo = ((RoyalLok)Loks[i]).maxVelo;
+                Loks[i].aktuelleVelo = Loks[i].maxVelo;
             }
             bool inStation = false;
             // ZielGleis is overwritten with each station in turn to test whether the royal train
@@ -510,13 +509,13 @@ namespace Railway
                     if (!bRoyalInStation[j])
                     {
                         ((RoyalLok)Loks[i]).ZeitImBahnhof = 1;
-                        ((RoyalLok)Loks[i]).aktuelleVelo = 1;
+                        Loks[i].aktuelleVelo = 1;
                         HipHipHurra = DateTime.Now;
                         Kommentar = Sprache.tGruss[Sprache.indexSprache];
-                        playSound(EC.ef_HipHurra);
-                        anzahlGleise = ((RoyalLok)Loks[i]).anzahlGleise;
+                        playSound(Properties.Resources.ef_HipHurra);
+                        anzahlGleise = Loks[i].anzahlGleise;
                     }
-                    else if (((RoyalLok)Loks[i]).ZeitImBahnhof == 0 && ((RoyalLok)Loks[i]).anzahlGleise > anzahlGleise + 3)
+                    else if (((RoyalLok)Loks[i]).ZeitImBahnhof == 0 && Loks[i].anzahlGleise > anzahlGleise + 3)
                     {
                         ((RoyalLok)Loks[i]).ZeitImBahnhof = -1;
                         Kommentar = Sprache.tNochEinmal[Sprache.indexSprache];
@@ -634,18 +633,18 @@ namespace Railway
             {
                 switch (Sprache.indexSprache)
                 {
-                    case 0: stream = EC.df_GameOver; break;
-                    case 1: stream = EC.ef_GameOver; break;
-                    case 2: stream = EC.fg_GameOver; break;
+                    case 0: stream = Properties.Resources.df_GameOver; break;
+                    case 1: stream = Properties.Resources.ef_GameOver; break;
+                    case 2: stream = Properties.Resources.fg_GameOver; break;
                 }
             }
             else
             {
                 switch (Sprache.indexSprache)
                 {
-                    case 0: stream = EC.df_GOkurz; break;
-                    case 1: stream = EC.ef_GOkurz; break;
-                    case 2: stream = EC.fg_GOkurz; break;
+                    case 0: stream = Properties.Resources.df_GOkurz; break;
+                    case 1: stream = Properties.Resources.ef_GOkurz; break;
+                    case 2: stream = Properties.Resources.fg_GOkurz; break;
                 }
             }
             playSound(stream);
