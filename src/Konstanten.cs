@@ -5,13 +5,17 @@ namespace Railway {
 		public const int DauerStartframe = 3000;
 		public const int DauerEndeframe = 5000;
 		/// <summary>
-		/// Presumably the number of locomotives before the special-train scenario; the dialog shows
-		/// the target as scenario times 100.
+		/// The number of arrivals before each special-train scenario; the dialog shows the target
+		/// as scenario times this number.
 		/// </summary>
 		public const int LoksVorRoyal = 100;
 		public const int LoksInDemo = 7;
 		public const string version = "Version 2.1.0";
 		public const string copyright = "©2017 BelroTix Consulting Ltd";
+		/// <summary>
+		/// Rows of Einfahrt are languages (AnzahlSprachen) and columns entrances
+		/// (AnzahlEinfahrten); the sizes must stay in step.
+		/// </summary>
 		public static readonly string[,] Einfahrt = new string[3,5] { { "Aschersleben","Berlin","Chemnitz","Dresden","Elsterwerder"},
 			{ "Ashford","Brightten","Croyden","Dover","Eastbourne"},
 			{ "Avignon","Bâle","Colmar","Dijon","Épinal"}};
@@ -28,10 +32,6 @@ namespace Railway {
 		/// Indexed by scenario; the 7 matches the seven true entries built in RoyalTrainSzenario.
 		/// </summary>
 		public static readonly int[] AnzahlGipfelLoks = new int[] { 0, 0, 7, 7, 20, 20 };
-		/// <summary>
-		/// Rows of Einfahrt are languages (AnzahlSprachen) and columns entrances
-		/// (AnzahlEinfahrten); the sizes must stay in step.
-		/// </summary>
 		public const int startgleis = 3;
 		public const int VerzoegerungBeiEinfahrt = 10;
 		public const int MinimalgeschwindigkeitLok = 5;
@@ -49,8 +49,7 @@ namespace Railway {
 		public const int Schienenbreite = 2;
 		public const int Kurvenradius_innen = 40;
 		/// <summary>
-		/// Matches the 44 used as start offset in the curve templates and the 22 locomotive length
-		/// used as circle radius there.
+		/// The curve radius, which is also the start offset of the curve templates.
 		/// </summary>
 		public const int Kurvenradius = 44;
 		public const int LaengeLok = 22;

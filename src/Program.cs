@@ -27,11 +27,11 @@ namespace Railway
             // --------------------------------------------------------
             // Sprache merken, Splash-Screen einrichten und anzeigen
             // --------------------------------------------------------
-            Sprache Sprücheklopfer = new Sprache();
+            new Sprache();
 
             splashscreen = new Splash();
 
-            splashscreen.lblVersion.Text = "Version 2.1.0";
+            splashscreen.lblVersion.Text = Konstanten.version;
             splashscreen.lblCopyright.Text = "©2017 Nordlicht Softworks";
             // Every text is indexed by the language that the Sprache constructor determined, so
             // Sprache must be created first.
@@ -43,9 +43,9 @@ namespace Railway
             // registered, the splash screen is shown non-modally.
             chooseSplash(Sprache.indexSprache);
             // Version 2.1: der Splashscreen war bie Anzeige defekt
-            splashscreen.Refresh(); // Version 2.1: der Splashscreen war bie Anzeige defekt
+            splashscreen.Refresh();
             // Version 2.1: der Splashscreen kam immer zu spät, deshalb extra-Pause
-            Thread.Sleep(3000); // Version 2.1: der Splashscreen kam immer zu spät, deshalb extra-Pause
+            Thread.Sleep(Konstanten.DauerStartframe);
 
             // das Hauptprogramm aufrufen
             if (args.Length > 0 && args[0] == "t")
@@ -74,7 +74,7 @@ namespace Railway
             splashscreen.Height = splashscreen.panel1.Height;
             splashscreen.Show();
             splashscreen.Refresh();
-            Thread.Sleep(5000);
+            Thread.Sleep(Konstanten.DauerEndeframe);
             // Protokolldatei freigeben, sonst gibt es beim nächsten Mal eine Ausnahme
             if (LokMotion.protokoll != null)
             {

@@ -49,12 +49,12 @@ namespace Railway {
 			// The two swaps order p1-p2 so the range checks below can compare against p1 as the
 			// low end and p2 as the high end.
 			if (p1.X>p2.X) {
-				Point pm1 = new Point(p1.X, p1.Y);
+				Point pm1 = p1;
 				p1 = p2;
 				p2 = pm1;
 			}
 			if (p1.Y>p2.Y) {
-				Point pm2 = new Point(p1.X, p1.Y);
+				Point pm2 = p1;
 				p1 = p2;
 				p2 = pm2;
 			}
@@ -112,7 +112,7 @@ namespace Railway {
 				double tan = Math.Tan(winkel);
 				double tan2 = tan*tan;
 				double denominator = 1+tan2;
-				double p = (mx+tan2*xp-tan*(yp-my))/(1+tan2);
+				double p = (mx+tan2*xp-tan*(yp-my))/denominator;
 				double q = (radius*radius-xp*xp*tan2-(yp-my)*(yp-my)-mx*mx+2*tan*xp*(yp-my))/denominator;
 				double xradicand = (p*p+q);
                 double sqrt = 0;
@@ -149,8 +149,8 @@ namespace Railway {
 			int winkelkurve_links = 0;
 			int winkelkurve_rechts = 270;
 			StandardKurvenpunkteOR[0,0].X = 0;
-			StandardKurvenpunkteOR[0,0].Y = -44;
-			StandardKurvenpunkteOR[1,0].X = 44;
+			StandardKurvenpunkteOR[0,0].Y = -Konstanten.Kurvenradius;
+			StandardKurvenpunkteOR[1,0].X = Konstanten.Kurvenradius;
 			StandardKurvenpunkteOR[1,0].Y = 0;
 			for (int i=1;i<9;i++) {
 				winkelkurve_links += vorzeichenWinkelveraenderung;
@@ -162,10 +162,10 @@ namespace Railway {
 			}
 			winkelkurve_links = 90;
 			winkelkurve_rechts = 0;
-			StandardKurvenpunkteOL[0,0].X = -44;
+			StandardKurvenpunkteOL[0,0].X = -Konstanten.Kurvenradius;
 			StandardKurvenpunkteOL[0,0].Y = 0;
 			StandardKurvenpunkteOL[1,0].X = 0;
-			StandardKurvenpunkteOL[1,0].Y = -44;
+			StandardKurvenpunkteOL[1,0].Y = -Konstanten.Kurvenradius;
 			for (int i=1;i<9;i++) {
 				winkelkurve_links += vorzeichenWinkelveraenderung;
 				StandardKurvenpunkteOL[0,i].X = StandardKurvenpunkteOL[0,i-1].X+(int)(9*Math.Cos(winkelkurve_links*Math.PI/180));
@@ -177,8 +177,8 @@ namespace Railway {
 			winkelkurve_links = 180;
 			winkelkurve_rechts = 90;
 			StandardKurvenpunkteUL[0,0].X = 0;
-			StandardKurvenpunkteUL[0,0].Y = 44;
-			StandardKurvenpunkteUL[1,0].X = -44;
+			StandardKurvenpunkteUL[0,0].Y = Konstanten.Kurvenradius;
+			StandardKurvenpunkteUL[1,0].X = -Konstanten.Kurvenradius;
 			StandardKurvenpunkteUL[1,0].Y = 0;
 			for (int i=1;i<9;i++) {
 				winkelkurve_links += vorzeichenWinkelveraenderung;
@@ -190,10 +190,10 @@ namespace Railway {
 			}
 			winkelkurve_links = 270;
 			winkelkurve_rechts = 180;
-			StandardKurvenpunkteUR[0,0].X = 44;
+			StandardKurvenpunkteUR[0,0].X = Konstanten.Kurvenradius;
 			StandardKurvenpunkteUR[0,0].Y = 0;
 			StandardKurvenpunkteUR[1,0].X = 0;
-			StandardKurvenpunkteUR[1,0].Y = 44;
+			StandardKurvenpunkteUR[1,0].Y = Konstanten.Kurvenradius;
 			for (int i=1;i<9;i++) {
 				winkelkurve_links += vorzeichenWinkelveraenderung;
 				StandardKurvenpunkteUR[0,i].X = StandardKurvenpunkteUR[0,i-1].X+(int)(9*Math.Cos(winkelkurve_links*Math.PI/180));
@@ -210,10 +210,10 @@ namespace Railway {
 		/// nearest integer; needs berechneStandardKurvenpunkte to have run first.
 		/// </summary>
 		public static void berechneLokEndpunktAufGerade() {
-			PointF p10 = SchnittpunktMitKreis(44,20,0.5*Math.PI,
-				StandardKurvenpunkteOR[0,8].X,StandardKurvenpunkteOR[0,8].Y,22);
-			PointF p20 = SchnittpunktMitKreis(44,20,0.5*Math.PI,
-				StandardKurvenpunkteOR[0,7].X,StandardKurvenpunkteOR[0,7].Y,22);
+			PointF p10 = SchnittpunktMitKreis(Konstanten.Kurvenradius,20,0.5*Math.PI,
+				StandardKurvenpunkteOR[0,8].X,StandardKurvenpunkteOR[0,8].Y,Konstanten.LaengeLok);
+			PointF p20 = SchnittpunktMitKreis(Konstanten.Kurvenradius,20,0.5*Math.PI,
+				StandardKurvenpunkteOR[0,7].X,StandardKurvenpunkteOR[0,7].Y,Konstanten.LaengeLok);
 			Winkel10 = (int)(Math.Atan((p10.X-StandardKurvenpunkteOR[0,8].X)/(p10.Y-StandardKurvenpunkteOR[0,8].Y))*180/Math.PI+0.5);
 			Winkel20 = (int)(Math.Atan((p20.X-StandardKurvenpunkteOR[0,7].X)/(p20.Y-StandardKurvenpunkteOR[0,7].Y))*180/Math.PI+0.5);
 		}

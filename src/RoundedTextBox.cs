@@ -20,9 +20,9 @@ namespace Railway {
 			// Each corner arc has diameter Height/2, so the straight side pieces run between
 			// Height/4 and Height*3/4.
 			gp.AddArc(0, this.Height / 2f, this.Height / 2f, this.Height / 2f, 90, 90);
-			gp.AddLine(this.Height / 4f, (float)this.Height, this.Width - this.Height / 4f, (float)this.Height);
+			gp.AddLine(this.Height / 4f, this.Height, this.Width - this.Height / 4f, this.Height);
 			gp.AddArc(this.Width - this.Height / 2f, this.Height / 2f, this.Height / 2f, this.Height / 2f, 0, 90);
-			gp.AddLine((float)this.Width, this.Height * 3 / 4f, (float)this.Width, this.Height / 4f);
+			gp.AddLine(this.Width, this.Height * 3 / 4f, this.Width, this.Height / 4f);
 			gp.AddArc(this.Width - this.Height / 2f, 0, this.Height / 2f, this.Height / 2f, -90, 90);
 			gp.AddLine(this.Width - this.Height / 4f, 0, this.Height / 4f, 0);
 			gp.AddArc(0, 0, this.Height / 2f, this.Height / 2f, 180, 90);

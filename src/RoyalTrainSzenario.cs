@@ -10,8 +10,8 @@ namespace Railway {
 			// Only scenarios 3 and 5 get a list: 3 ordinary followed by 7 special locomotives,
 			// shuffled.
 			if (szenario==3||szenario==5) {
-				for (int i=0;i<3;i++) istGipfelLok.Add(false);
-				for (int i=0;i<7;i++) istGipfelLok.Add(true);
+				for (int i=0;i<Konstanten.AnzahlProtestLoks;i++) istGipfelLok.Add(false);
+				for (int i=0;i<Konstanten.AnzahlGipfelLoksGruppe1;i++) istGipfelLok.Add(true);
 				mischeSonderzuege();
 			}
 			erklaereSzenario(szenario);
@@ -22,7 +22,7 @@ namespace Railway {
 			dlgRoyalTrain.Text = Sprache.tExtrazug[Sprache.indexSprache];
 			dlgRoyalTrain.btnOK.Text = Sprache.tSchliessen[Sprache.indexSprache];
 			// Target shown is the scenario number times 100, e.g. scenario 3 gives 300.
-			dlgRoyalTrain.lblZiel.Text = (szenario*100).ToString("0")+Sprache.tZiel[Sprache.indexSprache];
+			dlgRoyalTrain.lblZiel.Text = (szenario*Konstanten.LoksVorRoyal).ToString("0")+Sprache.tZiel[Sprache.indexSprache];
 			// Scenario is one-based here; the text table column is scenario-1.
 			dlgRoyalTrain.lblSonder.Text = Sprache.tSonderzug[Sprache.indexSprache, szenario-1];
 			dlgRoyalTrain.lblGratulation.Text = Sprache.tGratulation[Sprache.indexSprache];

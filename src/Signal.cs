@@ -33,9 +33,9 @@ namespace Railway {
 			Pen pensw = new Pen(Color.Black, 2);
 			Pen pensw2 = new Pen(Color.Black, 4);
 			SolidBrush pinsel = new SolidBrush(Color.Black);
-			SolidBrush rinsel = new SolidBrush(Color.Red);
+			SolidBrush rotPinsel = new SolidBrush(Color.Red);
 			Font schrift = new Font("Arial", 11, FontStyle.Bold);
-			gfx.DrawString(nummer.ToString(), schrift, rinsel, 0, 20);
+			gfx.DrawString(nummer.ToString(), schrift, rotPinsel, 0, 20);
 
 			// The arm is drawn around (21,13); turning rotates it 45 degrees about that point for
 			// the turning aspect.
@@ -55,7 +55,7 @@ namespace Railway {
 
 			schrift.Dispose();
 			pinsel.Dispose();
-			rinsel.Dispose();
+			rotPinsel.Dispose();
 			pensw.Dispose();
 			pensw2.Dispose();
 			pen.Dispose();
