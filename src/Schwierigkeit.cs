@@ -8,7 +8,7 @@ namespace Railway
         public static string bestimmeSchwierigkeitsgrad(int[] sum,int[,] Belegung, int[,,] AnzahlLokFahrten, List<int> AnzahlAktiveLoks)
         {
             // Weight per track and position, indexed [j, k].
-            int[,] kl = new int[3, 5] {  {3,5,2,1,4},
+            int[,] gewicht = new int[3, 5] {  {3,5,2,1,4},
                                     {3,2,5,4,1},
                                     {3,1,5,4,2}};
 
@@ -19,7 +19,7 @@ namespace Railway
             {
                 for (int k = 0; k < 5; k++)
                 {
-                    f += ((AnzahlLokFahrten[j, k, 0] + AnzahlLokFahrten[j, k, 1] + AnzahlLokFahrten[j, k, 2] + AnzahlLokFahrten[j, k, 3])) * kl[j, k];
+                    f += ((AnzahlLokFahrten[j, k, 0] + AnzahlLokFahrten[j, k, 1] + AnzahlLokFahrten[j, k, 2] + AnzahlLokFahrten[j, k, 3])) * gewicht[j, k];
                     bel += Belegung[j, k];
                 }
             }
